@@ -1,0 +1,145 @@
+using System;
+using System.Collections.ObjectModel;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using Beetle.Sl.EditorControl.Core;
+
+namespace Beetle.Sl.EditorControl.Controls
+{
+    /// <summary>
+    /// Font size picker offering sixteen fixed point sizes from 8 to 72; picking one sets Value and
+    /// raises SelectedValue.
+    /// </summary>
+    public class FontSizeSelectPanel : Control
+    {
+        public event EventHandler SelectedValue;
+
+        /// <summary>
+        /// Registered as int with default 0, so Value reads 0 until the first pick.
+        /// </summary>
+        public static readonly DependencyProperty ValueProperty = DependencyProperty.Register("Value", typeof(int),
+            typeof (FontSizeSelectPanel), new PropertyMetadata(0, OnValuePropertyChanged));
+
+        private ObservableCollection<SizeInfo> _FontSizes;
+
+        /// <summary>
+        /// Created on first read, in ascending order. All entries start Visible, unlike the colour
+        /// panel, so selecting one changes no visible state at first.
+        /// </summary>
+        public ObservableCollection<SizeInfo> FontSizes
+        {
+            get
+            {
+                if (_FontSizes == null)
+                {
+                    _FontSizes = new ObservableCollection<SizeInfo>
+                                     {
+                                         new SizeInfo {Size = 8, Visibility = Visibility.Visible},
+                                         new SizeInfo {Size = 9, Visibility = Visibility.Visible},
+                                         new SizeInfo {Size = 10, Visibility = Visibility.Visible},
+                                         new SizeInfo {Size = 11, Visibility = Visibility.Visible},
+                                         new SizeInfo {Size = 12, Visibility = Visibility.Visible},
+                                         new SizeInfo {Size = 14, Visibility = Visibility.Visible},
+                                         new SizeInfo {Size = 16, Visibility = Visibility.Visible},
+                                         new SizeInfo {Size = 18, Visibility = Visibility.Visible},
+                                         new SizeInfo {Size = 20, Visibility = Visibility.Visible},
+                                         new SizeInfo {Size = 22, Visibility = Visibility.Visible},
+                                         new SizeInfo {Size = 24, Visibility = Visibility.Visible},
+                                         new SizeInfo {Size = 26, Visibility = Visibility.Visible},
+                                         new SizeInfo {Size = 28, Visibility = Visibility.Visible},
+                                         new SizeInfo {Size = 36, Visibility = Visibility.Visible},
+                                         new SizeInfo {Size = 48, Visibility = Visibility.Visible},
+                                         new SizeInfo {Size = 72, Visibility = Visibility.Visible}
+                                     };
+                }
+                return _FontSizes;
+            }
+        }
+
+        public int Value
+        {
+            get { return (int)GetValue(ValueProperty); }
+            set { SetValue(ValueProperty, value); }
+        }
+
+        private ICommand _selectFontSizeCommand;
+
+        /// <summary>
+        /// Created once per panel; the template is expected to pass the SizeInfo of the clicked row
+        /// as the parameter.
+        /// </summary>
+        public ICommand SelectFontSizeCommand
+        {
+            get
+            {
+                if (_selectFontSizeCommand == null)
+                {
+                    lock (selectFontSizeCommandLock)
+                    {
+                        if (_selectFontSizeCommand == null)
+                        {
+                            _selectFontSizeCommand = new DelegateCommand(OnSelectFontSizeCommand);
+                        }
+                    }
+                }
+                return _selectFontSizeCommand;
+            }
+        }
+        private object selectFontSizeCommandLock = new object();
+
+
+        public FontSizeSelectPanel()
+        {
+            this.DefaultStyleKey = typeof(FontSizeSelectPanel);
+        }
+
+        /// <summary>
+        /// Holds the last picked SizeInfo; the name is shared with the colour panel's field.
+        /// </summary>
+        private SizeInfo selectColorTemp = null;
+
+        /// <summary>
+        /// The argument must be a SizeInfo. Picking a different size collapses the previous entry,
+        /// which hides it from the list if the template binds row visibility.
+        /// </summary>
+        private void OnSelectFontSizeCommand(object arg)
+        {
+            if (selectColorTemp != null)
+            {
+                if (selectColorTemp != (SizeInfo)arg)
+                {
+                    selectColorTemp.Visibility = Visibility.Collapsed;
+                    selectColorTemp = (SizeInfo)arg;
+                    selectColorTemp.Visibility = Visibility.Visible;
+                }
+            }
+            else
+            {
+                selectColorTemp = (SizeInfo)arg;
+                selectColorTemp.Visibility = Visibility.Visible;
+            }
+            // Set even on a repeat pick, and the event is always raised, so the toolbar reapplies
+            // the size every time.
+            this.Value = selectColorTemp.Size;
+            RaiseSelectedValue();
+        }
+
+        private static void OnValuePropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// The sender is this panel and the args are null; the toolbar handler relies on the sender
+        /// being a FontSizeSelectPanel.
+        /// </summary>
+        private void RaiseSelectedValue()
+        {
+            if (SelectedValue != null)
+            {
+                SelectedValue(this, null);
+            }
+        }
+
+    }
+}
