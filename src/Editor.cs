@@ -202,6 +202,10 @@ namespace Beetle.Sl.EditorControl
             }
             UpdateVisual();
         }
+        public void ExcuteCommand(string commandText, DependencyProperty property, object value)
+        {
+            ExcuteCommand(commandText, new object[] { property, value });
+        }
         private void LoadToolBarLib()
         {
             var types = this.GetType().Assembly.GetTypes();

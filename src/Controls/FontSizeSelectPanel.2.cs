@@ -11,16 +11,8 @@ namespace Beetle.Sl.EditorControl.Controls
     /// Font size picker offering sixteen fixed point sizes from 8 to 72; picking one sets Value and
     /// raises SelectedValue.
     /// </summary>
-    public class FontSizeSelectPanel : Control
+    public partial class FontSizeSelectPanel : Control
     {
-        public event EventHandler SelectedValue;
-
-        /// <summary>
-        /// Registered as int with default 0, so Value reads 0 until the first pick.
-        /// </summary>
-        public static readonly DependencyProperty ValueProperty = DependencyProperty.Register("Value", typeof(int),
-            typeof (FontSizeSelectPanel), new PropertyMetadata(0, OnValuePropertyChanged));
-
         private ObservableCollection<SizeInfo> _FontSizes;
 
         /// <summary>
@@ -57,12 +49,6 @@ namespace Beetle.Sl.EditorControl.Controls
             }
         }
 
-        public int Value
-        {
-            get { return (int)GetValue(ValueProperty); }
-            set { SetValue(ValueProperty, value); }
-        }
-
         private ICommand _selectFontSizeCommand;
 
         /// <summary>
@@ -88,11 +74,6 @@ namespace Beetle.Sl.EditorControl.Controls
         }
         private object selectFontSizeCommandLock = new object();
 
-
-        public FontSizeSelectPanel()
-        {
-            this.DefaultStyleKey = typeof(FontSizeSelectPanel);
-        }
 
         /// <summary>
         /// Holds the last picked SizeInfo; the name is shared with the colour panel's field.
@@ -123,22 +104,6 @@ namespace Beetle.Sl.EditorControl.Controls
             // the size every time.
             this.Value = selectColorTemp.Size;
             RaiseSelectedValue();
-        }
-
-        private static void OnValuePropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
-        {
-        }
-
-        /// <summary>
-        /// The sender is this panel and the args are null; the toolbar handler relies on the sender
-        /// being a FontSizeSelectPanel.
-        /// </summary>
-        private void RaiseSelectedValue()
-        {
-            if (SelectedValue != null)
-            {
-                SelectedValue(this, null);
-            }
         }
 
     }

@@ -10,7 +10,7 @@ namespace Beetle.Sl.EditorControl.Controls
     /// Control listing fixed font sizes. Picking one sets Value and raises SelectedValue. The look
     /// comes from the style keyed by this type.
     /// </summary>
-    public class FontSizeSelectPanel : Control
+    public partial class FontSizeSelectPanel : Control
     {
         private SizeInfo[] _fontSizeLib;
         public SizeInfo[] FontSizeLib
