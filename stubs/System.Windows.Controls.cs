@@ -1,13 +1,11 @@
 // Stand-in for the Silverlight 5 runtime (System.Windows.Controls, .Primitives, .Shapes): the
 // controls the project and its XAML use, templates from themes/Generic.xaml, and the file
 // dialogs, which take the user's pick as one line of standard input. Nothing is drawn.
-using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Windows.Input;
 using System.Windows.Markup;
 using System.Windows.Media;
 
@@ -20,12 +18,8 @@ namespace System.Windows.Controls
         private static readonly Dictionary<Assembly, ResourceDictionary> themes = new Dictionary<Assembly, ResourceDictionary>();
 
         public static readonly DependencyProperty TemplateProperty = DependencyProperty.Register("Template", typeof(ControlTemplate), typeof(Control), null);
-        public static readonly DependencyProperty BackgroundProperty = DependencyProperty.Register("Background", typeof(Brush), typeof(Control), null);
-        public static readonly DependencyProperty IsEnabledProperty = DependencyProperty.Register("IsEnabled", typeof(bool), typeof(Control), new PropertyMetadata(true));
 
         public ControlTemplate Template { get { return (ControlTemplate)GetValue(TemplateProperty); } set { SetValue(TemplateProperty, value); } }
-        public Brush Background { get { return (Brush)GetValue(BackgroundProperty); } set { SetValue(BackgroundProperty, value); } }
-        public bool IsEnabled { get { return (bool)GetValue(IsEnabledProperty); } set { SetValue(IsEnabledProperty, value); } }
 
         protected object DefaultStyleKey { get; set; }
 
@@ -100,15 +94,6 @@ namespace System.Windows.Controls
         }
     }
 
-    public class Button : ContentControl
-    {
-        public static readonly DependencyProperty CommandProperty = DependencyProperty.Register("Command", typeof(ICommand), typeof(Button), null);
-        public static readonly DependencyProperty CommandParameterProperty = DependencyProperty.Register("CommandParameter", typeof(object), typeof(Button), null);
-
-        public ICommand Command { get { return (ICommand)GetValue(CommandProperty); } set { SetValue(CommandProperty, value); } }
-        public object CommandParameter { get { return GetValue(CommandParameterProperty); } set { SetValue(CommandParameterProperty, value); } }
-    }
-
     public class ScrollViewer : ContentControl { }
 
     [ContentProperty("Content")]
@@ -143,11 +128,8 @@ namespace System.Windows.Controls
     [ContentProperty("Children")]
     public abstract class Panel : FrameworkElement
     {
-        public static readonly DependencyProperty BackgroundProperty = DependencyProperty.Register("Background", typeof(Brush), typeof(Panel), null);
-
         protected Panel() { Children = new UIElementCollection(this); }
 
-        public Brush Background { get { return (Brush)GetValue(BackgroundProperty); } set { SetValue(BackgroundProperty, value); } }
         public UIElementCollection Children { get; }
 
         internal override IEnumerable<UIElement> VisualChildren { get { return Children; } }
@@ -162,7 +144,7 @@ namespace System.Windows.Controls
 
     public class Grid : Panel
     {
-        public static readonly DependencyProperty RowProperty = DependencyProperty.RegisterAttached("Row", typeof(int), typeof(Grid), null);
+        public static readonly DependencyProperty RowProperty = DependencyProperty.Register("Row", typeof(int), typeof(Grid), null);
 
         public List<RowDefinition> RowDefinitions { get; } = new List<RowDefinition>();
 
@@ -198,7 +180,6 @@ namespace System.Windows.Controls
         }
     }
 
-    [ContentProperty("Text")]
     public sealed class TextBlock : FrameworkElement
     {
         public static readonly DependencyProperty TextProperty = DependencyProperty.Register("Text", typeof(string), typeof(TextBlock), new PropertyMetadata(string.Empty));
@@ -222,13 +203,9 @@ namespace System.Windows.Controls
     /// <summary>Items come from ItemsSource through the binding engine, which is not stood in.</summary>
     public class ItemsControl : Control
     {
-        public static readonly DependencyProperty ItemsSourceProperty = DependencyProperty.Register("ItemsSource", typeof(IEnumerable), typeof(ItemsControl), null);
         public static readonly DependencyProperty ItemTemplateProperty = DependencyProperty.Register("ItemTemplate", typeof(DataTemplate), typeof(ItemsControl), null);
-        public static readonly DependencyProperty ItemsPanelProperty = DependencyProperty.Register("ItemsPanel", typeof(ItemsPanelTemplate), typeof(ItemsControl), null);
 
-        public IEnumerable ItemsSource { get { return (IEnumerable)GetValue(ItemsSourceProperty); } set { SetValue(ItemsSourceProperty, value); } }
         public DataTemplate ItemTemplate { get { return (DataTemplate)GetValue(ItemTemplateProperty); } set { SetValue(ItemTemplateProperty, value); } }
-        public ItemsPanelTemplate ItemsPanel { get { return (ItemsPanelTemplate)GetValue(ItemsPanelProperty); } set { SetValue(ItemsPanelProperty, value); } }
     }
 
     /// <summary>The user's pick is one path read from standard input; an empty line cancels.</summary>

@@ -194,7 +194,7 @@ namespace System.Windows.Controls
 
         internal void RaiseSelectionChanged()
         {
-            if (SelectionChanged != null) SelectionChanged(this, new RoutedEventArgs { OriginalSource = this });
+            if (SelectionChanged != null) SelectionChanged(this, new RoutedEventArgs());
         }
     }
 }

@@ -74,10 +74,8 @@ namespace System.Windows.Markup
             }
             foreach (XAttribute attribute in element.Attributes().Where(a => !a.IsNamespaceDeclaration))
             {
-                string name = attribute.Name.LocalName;
-                if (name == "Name") Names[attribute.Value] = target;
-                if (attribute.Name.Namespace == XamlNs) continue;
-                SetMember(target, name, attribute.Value, element, this);
+                if (attribute.Name == XName.Get("Name", XamlNs)) Names[attribute.Value] = target;
+                else if (attribute.Name.Namespace != XamlNs) SetMember(target, attribute.Name.LocalName, attribute.Value, element, this);
             }
             foreach (XElement child in element.Elements())
             {
@@ -95,8 +93,6 @@ namespace System.Windows.Markup
                     else SetMember(target, property, Build(value, null), value, this);
                 }
             }
-            if (!element.HasElements && element.Value.Trim().Length > 0)
-                AddChild(target, element.Value, element);
             return target;
         }
 

@@ -25,7 +25,6 @@ namespace System.Windows.Media
         public static Color Black { get { return Color.FromArgb(255, 0, 0, 0); } }
         public static Color Gray { get { return Color.FromArgb(255, 128, 128, 128); } }
         public static Color White { get { return Color.FromArgb(255, 255, 255, 255); } }
-        public static Color Transparent { get { return Color.FromArgb(0, 255, 255, 255); } }
     }
 
     public abstract class Brush { }
@@ -115,17 +114,12 @@ namespace System.Windows.Input
         public Point GetPosition(UIElement relativeTo) { return Position; }
     }
 
-    public sealed class MouseButtonEventArgs : MouseEventArgs
-    {
-        public bool Handled { get; set; }
-    }
+    public sealed class MouseButtonEventArgs : MouseEventArgs { }
 
     public sealed class Cursor { }
 
     public static class Cursors
     {
-        public static Cursor Arrow { get; } = new Cursor();
-        public static Cursor Hand { get; } = new Cursor();
         public static Cursor SizeNWSE { get; } = new Cursor();
     }
 
@@ -144,8 +138,8 @@ namespace System.Windows.Input
         private static void Raise(Kind kind, UIElement over, Point position)
         {
             UIElement source = Captured ?? over;
-            MouseButtonEventArgs args = new MouseButtonEventArgs { OriginalSource = source, Position = position };
-            for (UIElement e = source; e != null && !args.Handled; e = e.VisualParent)
+            MouseButtonEventArgs args = new MouseButtonEventArgs { Position = position };
+            for (UIElement e = source; e != null; e = e.VisualParent)
                 e.RaiseMouse(kind, args);
         }
     }

@@ -12,10 +12,7 @@ namespace System.Windows
     public delegate void PropertyChangedCallback(DependencyObject d, DependencyPropertyChangedEventArgs e);
     public delegate void RoutedEventHandler(object sender, RoutedEventArgs e);
 
-    public class RoutedEventArgs : EventArgs
-    {
-        public object OriginalSource { get; internal set; }
-    }
+    public class RoutedEventArgs : EventArgs { }
 
     public sealed class DependencyPropertyChangedEventArgs
     {
@@ -52,11 +49,6 @@ namespace System.Windows
             return new DependencyProperty { Name = name, PropertyType = propertyType, OwnerType = ownerType, Metadata = typeMetadata };
         }
 
-        public static DependencyProperty RegisterAttached(string name, Type propertyType, Type ownerType, PropertyMetadata defaultMetadata)
-        {
-            return Register(name, propertyType, ownerType, defaultMetadata);
-        }
-
         internal object DefaultValue
         {
             get
@@ -88,12 +80,6 @@ namespace System.Windows
             LocalValues[dp] = value;
             if (!Equals(old, value) && dp.Metadata != null && dp.Metadata.PropertyChangedCallback != null)
                 dp.Metadata.PropertyChangedCallback(this, new DependencyPropertyChangedEventArgs(dp, old, value));
-        }
-
-        public object ReadLocalValue(DependencyProperty dp)
-        {
-            object value;
-            return LocalValues.TryGetValue(dp, out value) ? value : DependencyProperty.UnsetValue;
         }
     }
 
@@ -179,12 +165,8 @@ namespace System.Windows
     public class UIElement : DependencyObject
     {
         public static readonly DependencyProperty VisibilityProperty = DependencyProperty.Register("Visibility", typeof(Visibility), typeof(UIElement), null);
-        public static readonly DependencyProperty OpacityProperty = DependencyProperty.Register("Opacity", typeof(double), typeof(UIElement), new PropertyMetadata(1.0));
-        public static readonly DependencyProperty EffectProperty = DependencyProperty.Register("Effect", typeof(Media.Effects.Effect), typeof(UIElement), null);
 
         public Visibility Visibility { get { return (Visibility)GetValue(VisibilityProperty); } set { SetValue(VisibilityProperty, value); } }
-        public double Opacity { get { return (double)GetValue(OpacityProperty); } set { SetValue(OpacityProperty, value); } }
-        public Media.Effects.Effect Effect { get { return (Media.Effects.Effect)GetValue(EffectProperty); } set { SetValue(EffectProperty, value); } }
 
         /// <summary>The element that holds this one: a panel, border, content or templated control.</summary>
         internal UIElement VisualParent;
@@ -230,7 +212,6 @@ namespace System.Windows
         public static readonly DependencyProperty HorizontalAlignmentProperty = DependencyProperty.Register("HorizontalAlignment", typeof(HorizontalAlignment), typeof(FrameworkElement), new PropertyMetadata(HorizontalAlignment.Stretch));
         public static readonly DependencyProperty VerticalAlignmentProperty = DependencyProperty.Register("VerticalAlignment", typeof(VerticalAlignment), typeof(FrameworkElement), new PropertyMetadata(VerticalAlignment.Stretch));
         public static readonly DependencyProperty CursorProperty = DependencyProperty.Register("Cursor", typeof(Cursor), typeof(FrameworkElement), null);
-        public static readonly DependencyProperty NameProperty = DependencyProperty.Register("Name", typeof(string), typeof(FrameworkElement), new PropertyMetadata(string.Empty));
 
         public double Width { get { return (double)GetValue(WidthProperty); } set { SetValue(WidthProperty, value); } }
         public double Height { get { return (double)GetValue(HeightProperty); } set { SetValue(HeightProperty, value); } }
@@ -240,7 +221,6 @@ namespace System.Windows
         public HorizontalAlignment HorizontalAlignment { get { return (HorizontalAlignment)GetValue(HorizontalAlignmentProperty); } set { SetValue(HorizontalAlignmentProperty, value); } }
         public VerticalAlignment VerticalAlignment { get { return (VerticalAlignment)GetValue(VerticalAlignmentProperty); } set { SetValue(VerticalAlignmentProperty, value); } }
         public Cursor Cursor { get { return (Cursor)GetValue(CursorProperty); } set { SetValue(CursorProperty, value); } }
-        public string Name { get { return (string)GetValue(NameProperty); } set { SetValue(NameProperty, value); } }
 
         /// <summary>No layout runs here, so the actual size is the size set, else 0.</summary>
         public double ActualWidth { get { return double.IsNaN(Width) ? 0 : Width; } }
@@ -250,7 +230,7 @@ namespace System.Windows
 
         internal void RaiseLoaded()
         {
-            if (Loaded != null) Loaded(this, new RoutedEventArgs { OriginalSource = this });
+            if (Loaded != null) Loaded(this, new RoutedEventArgs());
         }
 
         /// <summary>The x:Name entries of the XAML this element was loaded from, if it is such a root.</summary>
