@@ -1,5 +1,9 @@
 using System.Windows;
 using System.Windows.Markup;
+using Xunit;
+
+// Tests share the root visual and standard input, as one host page does.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Beetle.Sl.EditorControl.Tests
 {

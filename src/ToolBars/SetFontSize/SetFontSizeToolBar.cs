@@ -94,7 +94,7 @@ namespace Beetle.Sl.EditorControl.ToolBars.SetFontSize
             FontSizeSelectPanel fontSizeSelect = sender as FontSizeSelectPanel;
             txtFontSize.Text = fontSizeSelect.Value.ToString();
             fontSizeTemp = fontSizeSelect.Value;
-            Editor.ExcuteCommand(COMMANDTEXT, new object[] { Inline.FontSizeProperty, fontSizeSelect.Value });
+            Editor.ExcuteCommand(COMMANDTEXT, new object[] { Inline.FontSizeProperty, (double)fontSizeSelect.Value });
         }
 
         /// <summary>
