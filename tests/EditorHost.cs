@@ -1,5 +1,9 @@
+using System;
+using System.IO;
+using System.Linq;
 using System.Windows;
 using System.Windows.Markup;
+using Beetle.Sl.EditorControl.Core;
 using Xunit;
 
 // Tests share the root visual and standard input, as one host page does.
@@ -21,6 +25,26 @@ namespace Beetle.Sl.EditorControl.Tests
                 + " ToolBarGroupsConfig=\"" + config + "\" FontFamilyNames=\"SimSun:宋体,Arial:Arial\" />");
             Application.Current.RootVisual = editor;
             return editor;
+        }
+
+        internal static ToolBarItem Item(this Editor editor, string name)
+        {
+            return (ToolBarItem)editor.ToolBarGroups.SelectMany(g => g.Items).Single(i => i.Name == name);
+        }
+
+        /// <summary>Runs an item whose file dialog the user answers with this line.</summary>
+        internal static void RunPicking(this Editor editor, string name, string line)
+        {
+            Console.SetIn(new StringReader(line + "\n"));
+            editor.Item(name).Command.Execute(null);
+        }
+
+        /// <summary>Writes a small picture file and returns its path.</summary>
+        internal static string WriteImage(byte[] bytes)
+        {
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".png");
+            File.WriteAllBytes(path, bytes);
+            return path;
         }
     }
 }

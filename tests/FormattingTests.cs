@@ -28,7 +28,7 @@ namespace Beetle.Sl.EditorControl.Tests
 
         private ToolBarItem Item(string name)
         {
-            return (ToolBarItem)editor.ToolBarGroups.SelectMany(g => g.Items).Single(i => i.Name == name);
+            return editor.Item(name);
         }
 
         private string Label(string name)
