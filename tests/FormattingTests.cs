@@ -26,20 +26,15 @@ namespace Beetle.Sl.EditorControl.Tests
             editor.RichTextBoxInst.Selection.Select(element.ContentStart, element.ContentEnd);
         }
 
-        private ToolBarItem Item(string name)
-        {
-            return editor.Item(name);
-        }
-
         private string Label(string name)
         {
-            return ((TextBlock)((Border)Item(name).Content).Child).Text;
+            return ((TextBlock)((Border)editor.Item(name).Content).Child).Text;
         }
 
         [Fact]
         public void BoldItalicUnderlineToggleTheSelectionAndShowItsState()
         {
-            ToolBarItem bold = Item("SetFontBold"), italic = Item("SetFontItalic"), underline = Item("SetFontUnderline");
+            ToolBarItem bold = editor.Item("SetFontBold"), italic = editor.Item("SetFontItalic"), underline = editor.Item("SetFontUnderline");
 
             bold.Command.Execute(null);
             italic.Command.Execute(null);
@@ -65,7 +60,7 @@ namespace Beetle.Sl.EditorControl.Tests
         [Fact]
         public void ColourPickSetsTheForegroundAndClosesThePopup()
         {
-            ToolBarItem color = Item("SetFontColor");
+            ToolBarItem color = editor.Item("SetFontColor");
             var panel = (ColorSelectPanel)color.PopupContent;
 
             color.PopupCommand.Execute(null);
@@ -80,7 +75,7 @@ namespace Beetle.Sl.EditorControl.Tests
         [Fact]
         public void FontFamilyPickSetsTheFontAndLabelAndTheButtonReappliesIt()
         {
-            ToolBarItem family = Item("SetFontFamily");
+            ToolBarItem family = editor.Item("SetFontFamily");
             _ = family.Content;
             var panel = (FontFamilySelectPanel)((Border)family.PopupContent).Child;
             Assert.Equal(new[] { "SimSun", "Arial" }, panel.FontFamilyNames.Select(f => f.Name));
@@ -97,7 +92,7 @@ namespace Beetle.Sl.EditorControl.Tests
         [Fact]
         public void FontSizePickSetsTheSizeAndLabelAndTheButtonReappliesIt()
         {
-            ToolBarItem size = Item("SetFontSize");
+            ToolBarItem size = editor.Item("SetFontSize");
             _ = size.Content;
             var panel = (FontSizeSelectPanel)((Border)size.PopupContent).Child;
 
@@ -126,22 +121,22 @@ namespace Beetle.Sl.EditorControl.Tests
             Select(other);
             for (int i = names.Length - 1; i >= 0; i--)
             {
-                Item(names[i]).Command.Execute(null);
+                editor.Item(names[i]).Command.Execute(null);
                 Assert.Equal(alignments[i], other.TextAlignment);
-                Assert.Equal(names.Select((n, j) => j == i), names.Select(n => Item(n).IsSelected));
+                Assert.Equal(names.Select((n, j) => j == i), names.Select(n => editor.Item(n).IsSelected));
             }
-            Item("TextAlignmentRight").Command.Execute(null);
+            editor.Item("TextAlignmentRight").Command.Execute(null);
             Assert.Equal(TextAlignment.Left, ((Paragraph)editor.RichTextBoxInst.Blocks[0]).TextAlignment);
 
             Select(first);
-            Assert.True(Item("TextAlignmentLeft").IsSelected);
-            Assert.False(Item("TextAlignmentRight").IsSelected);
+            Assert.True(editor.Item("TextAlignmentLeft").IsSelected);
+            Assert.False(editor.Item("TextAlignmentRight").IsSelected);
         }
 
         [Fact]
         public void MixedSelectionShowsAsNotSelected()
         {
-            ToolBarItem bold = Item("SetFontBold"), right = Item("TextAlignmentRight");
+            ToolBarItem bold = editor.Item("SetFontBold"), right = editor.Item("TextAlignmentRight");
             bold.Command.Execute(null);
             right.Command.Execute(null);
             editor.RichTextBoxInst.Blocks.Add(new Paragraph { Inlines = { new Run { Text = "three" } } });
@@ -152,13 +147,13 @@ namespace Beetle.Sl.EditorControl.Tests
 
             editor.RichTextBoxInst.SelectAll();
             Assert.Same(DependencyProperty.UnsetValue, editor.RichTextBoxInst.Selection.GetPropertyValue(Block.TextAlignmentProperty));
-            Assert.False(Item("TextAlignmentLeft").IsSelected);
+            Assert.False(editor.Item("TextAlignmentLeft").IsSelected);
         }
 
         [Fact]
         public void PickThatIsNotAFontFamilyInfoClearsTheLabelAndAppliesNothing()
         {
-            ToolBarItem family = Item("SetFontFamily");
+            ToolBarItem family = editor.Item("SetFontFamily");
             _ = family.Content;
             var panel = (FontFamilySelectPanel)((Border)family.PopupContent).Child;
             panel.SelectFontFamilyNameCommand.Execute(editor.FontFamilyNames[0]);
@@ -175,7 +170,7 @@ namespace Beetle.Sl.EditorControl.Tests
         [Fact]
         public void ColourPanelMarksOnlyTheLastPick()
         {
-            var panel = (ColorSelectPanel)Item("SetFontColor").PopupContent;
+            var panel = (ColorSelectPanel)editor.Item("SetFontColor").PopupContent;
             ColorInfo earlier = panel.ThemeColors[0].SubColors[0], later = panel.StandardColors[1];
 
             panel.SelectColorCommand.Execute(earlier);
