@@ -30,6 +30,7 @@ namespace Beetle.Sl.EditorControl
             LoadCommandLib();
             LoadToolBarLib();
             LoadToolBarGroups();
+            UpdateVisual();
         }
         private readonly object docResourcesLock = new object();
         #region filed
@@ -133,6 +134,8 @@ namespace Beetle.Sl.EditorControl
         {
             base.OnApplyTemplate();
             RichTextBoxInst = this.GetTemplateChild("RichTextBoxInst") as RichTextBox;
+            if (EditorStatus != EditorStatusEnum.Edit)
+                RaiseEditorStatusChanged();
             UpdateVisual();
             RichTextBoxInst.SelectionChanged += new RoutedEventHandler(RichTextBoxInst_SelectionChanged);
         }
@@ -174,6 +177,9 @@ namespace Beetle.Sl.EditorControl
         }
         private void RaiseEditorStatusChanged()
         {
+            // A status set before the template is applied takes effect in OnApplyTemplate.
+            if (RichTextBoxInst == null)
+                return;
             switch (EditorStatus)
             {
                 case EditorStatusEnum.Edit:

@@ -51,8 +51,17 @@ namespace System.Windows.Media.Imaging
 {
     public abstract class BitmapSource : ImageSource
     {
-        internal Stream Source;
-        public void SetSource(Stream streamSource) { Source = streamSource; }
+        internal MemoryStream Source;
+
+        /// <summary>Reads the picture from the stream's position on, as the decoder does; a stream
+        /// with nothing left to read fails to decode.</summary>
+        public void SetSource(Stream streamSource)
+        {
+            Source = new MemoryStream();
+            streamSource.CopyTo(Source);
+            if (Source.Length == 0)
+                throw new InvalidOperationException("The image stream holds no data to decode.");
+        }
     }
 
     public sealed class BitmapImage : BitmapSource

@@ -17,12 +17,12 @@ namespace Beetle.Sl.EditorControl.Tests
         internal const string FullConfig = "SetFontBold,SetFontItalic,SetFontUnderline;SetFontColor,SetFontFamily,SetFontSize;"
             + "TextAlignmentLeft,TextAlignmentCenter,TextAlignmentRight,TextAlignmentJustify;InsertImage,OpenLocalFile,SaveAsLocalFile,EditorStatus";
 
-        internal static Editor Start(string config = FullConfig)
+        internal static Editor Start(string config = FullConfig, EditorStatusEnum status = EditorStatusEnum.Edit)
         {
             var editor = (Editor)XamlReader.Load(
                 "<local:Editor xmlns=\"http://schemas.microsoft.com/winfx/2006/xaml/presentation\""
                 + " xmlns:local=\"clr-namespace:Beetle.Sl.EditorControl;assembly=Beetle.Sl.EditorControl\""
-                + " ToolBarGroupsConfig=\"" + config + "\" FontFamilyNames=\"SimSun:宋体,Arial:Arial\" />");
+                + " ToolBarGroupsConfig=\"" + config + "\" FontFamilyNames=\"SimSun:宋体,Arial:Arial\" EditorStatus=\"" + status + "\" />");
             Application.Current.RootVisual = editor;
             return editor;
         }

@@ -95,6 +95,9 @@ namespace Beetle.Sl.EditorControl.Tests
             ToolBarItem size = editor.Item("SetFontSize");
             _ = size.Content;
             var panel = (FontSizeSelectPanel)((Border)size.PopupContent).Child;
+            double unpicked = first.FontSize;
+            size.Command.Execute(null);
+            Assert.Equal(unpicked, first.FontSize);
 
             size.PopupCommand.Execute(null);
             panel.SelectSizeCommand.Execute(panel.FontSizeLib[5]);

@@ -26,16 +26,23 @@ namespace Beetle.Sl.EditorControl.Tests
             List<ToolBarItem> editing = editor.ToolBarGroups.SelectMany(g => g.Items).Cast<ToolBarItem>().Where(i => i != status).ToList();
             var changes = new List<EditorStatusEnum>();
             editor.EditorStatusChanged += (sender, e) => changes.Add(((Editor)sender).EditorStatus);
+            var gates = new List<bool>();
+            bold.Command.CanExecuteChanged += (sender, e) => gates.Add(((ICommand)sender).CanExecute(null));
+            editor.Item("SetFontColor").PopupCommand.CanExecuteChanged += (sender, e) => gates.Add(((ICommand)sender).CanExecute(null));
             bold.Command.Execute(null);
+            gates.Clear();
 
             status.Command.Execute(null);
+            Assert.Equal(new[] { false }, gates.Distinct());
             Assert.True(editor.RichTextBoxInst.IsReadOnly);
             Assert.All(editing, i => Assert.False(i.IsEnabled || i.IsSelected, i.Name));
             Assert.False(bold.Command.CanExecute(null));
             Assert.True(status.IsSelected);
             Assert.EndsWith("EditorStatus/Edit.png", status.ImageButtonUri.OriginalString);
 
+            gates.Clear();
             status.Command.Execute(null);
+            Assert.Equal(new[] { true }, gates.Distinct());
             Assert.False(editor.RichTextBoxInst.IsReadOnly);
             Assert.All(editing, i => Assert.True(i.IsEnabled, i.Name));
             Assert.True(bold.IsSelected);
@@ -50,6 +57,11 @@ namespace Beetle.Sl.EditorControl.Tests
 
             status.Command.Execute(null);
             Assert.Equal(EditorStatusEnum.Designer, editor.EditorStatus);
+
+            var viewer = EditorHost.Start(status: EditorStatusEnum.View);
+            Assert.True(viewer.RichTextBoxInst.IsReadOnly);
+            Assert.False(viewer.Item("SetFontBold").IsEnabled);
+            Assert.True(viewer.Item("EditorStatus").IsSelected);
         }
 
         [Fact]

@@ -138,6 +138,7 @@ namespace Beetle.Sl.EditorControl.Controls
             {
                 MemoryStream ms = new MemoryStream();
                 ms.Write(bytes, 0, bytes.Length);
+                ms.Seek(0, SeekOrigin.Begin);
                 BitmapImage image = new BitmapImage();
                 image.SetSource(ms);
                 mainImage.Source = image;

@@ -82,6 +82,8 @@ namespace Beetle.Sl.EditorControl.Controls
         /// <returns></returns>
         public override object ConvertTo(System.ComponentModel.ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value, Type destinationType)
         {
+            if (destinationType == typeof(FontFamilyInfo[]))
+                return ConvertFrom(context, culture, value);
             FontFamilyInfo[] fonts = value as FontFamilyInfo[];
             if (fonts != null)
             {

@@ -16,8 +16,8 @@ namespace Beetle.Sl.EditorControl.Controls
         private ObservableCollection<SizeInfo> _FontSizes;
 
         /// <summary>
-        /// Created on first read, in ascending order. All entries start Visible, unlike the colour
-        /// panel, so selecting one changes no visible state at first.
+        /// Created on first read, in ascending order. All entries start Collapsed, as in the colour
+        /// panel, and Visibility marks the single selected size.
         /// </summary>
         public ObservableCollection<SizeInfo> FontSizes
         {
@@ -27,22 +27,22 @@ namespace Beetle.Sl.EditorControl.Controls
                 {
                     _FontSizes = new ObservableCollection<SizeInfo>
                                      {
-                                         new SizeInfo {Size = 8, Visibility = Visibility.Visible},
-                                         new SizeInfo {Size = 9, Visibility = Visibility.Visible},
-                                         new SizeInfo {Size = 10, Visibility = Visibility.Visible},
-                                         new SizeInfo {Size = 11, Visibility = Visibility.Visible},
-                                         new SizeInfo {Size = 12, Visibility = Visibility.Visible},
-                                         new SizeInfo {Size = 14, Visibility = Visibility.Visible},
-                                         new SizeInfo {Size = 16, Visibility = Visibility.Visible},
-                                         new SizeInfo {Size = 18, Visibility = Visibility.Visible},
-                                         new SizeInfo {Size = 20, Visibility = Visibility.Visible},
-                                         new SizeInfo {Size = 22, Visibility = Visibility.Visible},
-                                         new SizeInfo {Size = 24, Visibility = Visibility.Visible},
-                                         new SizeInfo {Size = 26, Visibility = Visibility.Visible},
-                                         new SizeInfo {Size = 28, Visibility = Visibility.Visible},
-                                         new SizeInfo {Size = 36, Visibility = Visibility.Visible},
-                                         new SizeInfo {Size = 48, Visibility = Visibility.Visible},
-                                         new SizeInfo {Size = 72, Visibility = Visibility.Visible}
+                                         new SizeInfo {Size = 8, Visibility = Visibility.Collapsed},
+                                         new SizeInfo {Size = 9, Visibility = Visibility.Collapsed},
+                                         new SizeInfo {Size = 10, Visibility = Visibility.Collapsed},
+                                         new SizeInfo {Size = 11, Visibility = Visibility.Collapsed},
+                                         new SizeInfo {Size = 12, Visibility = Visibility.Collapsed},
+                                         new SizeInfo {Size = 14, Visibility = Visibility.Collapsed},
+                                         new SizeInfo {Size = 16, Visibility = Visibility.Collapsed},
+                                         new SizeInfo {Size = 18, Visibility = Visibility.Collapsed},
+                                         new SizeInfo {Size = 20, Visibility = Visibility.Collapsed},
+                                         new SizeInfo {Size = 22, Visibility = Visibility.Collapsed},
+                                         new SizeInfo {Size = 24, Visibility = Visibility.Collapsed},
+                                         new SizeInfo {Size = 26, Visibility = Visibility.Collapsed},
+                                         new SizeInfo {Size = 28, Visibility = Visibility.Collapsed},
+                                         new SizeInfo {Size = 36, Visibility = Visibility.Collapsed},
+                                         new SizeInfo {Size = 48, Visibility = Visibility.Collapsed},
+                                         new SizeInfo {Size = 72, Visibility = Visibility.Collapsed}
                                      };
                 }
                 return _FontSizes;

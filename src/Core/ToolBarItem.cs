@@ -33,6 +33,9 @@ namespace Beetle.Sl.EditorControl.Core
             {
                 _isEnabled = value;
                 RaisePropertyChanged("IsEnabled");
+                // Bound buttons ask CanExecute again, so the gate takes effect at once.
+                if (_Command != null) ((DelegateCommand)_Command).RaiseCanExecuteChanged();
+                if (_popupCommand != null) ((DelegateCommand)_popupCommand).RaiseCanExecuteChanged();
             }
         }
 
@@ -63,8 +66,7 @@ namespace Beetle.Sl.EditorControl.Core
                 if (_Command == null)
                 {
                     // Created once on first read, so bindings keep one instance. Its CanExecute
-                    // reads IsEnabled, but nothing here raises CanExecuteChanged when IsEnabled
-                    // changes.
+                    // reads IsEnabled, and setting IsEnabled raises CanExecuteChanged.
                     _Command = new DelegateCommand(OnCommand, CanExcuteCommand);
                 }
                 return _Command;

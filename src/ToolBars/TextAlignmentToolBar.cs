@@ -38,13 +38,10 @@ namespace Beetle.Sl.EditorControl.ToolBars
             this.IsEnabled = !Editor.RichTextBoxInst.IsReadOnly;
             if (this.IsEnabled)
             {
-                // A mixed selection returns a value that is not a TextAlignment, so IsSelected is
-                // left as it was.
+                // A mixed selection returns a value that is not a TextAlignment, so it shows as
+                // not selected.
                 object align = Editor.RichTextBoxInst.Selection.GetPropertyValue(Block.TextAlignmentProperty);
-                if (align != null && align is TextAlignment)
-                {
-                    IsSelected = ((TextAlignment)align) == TextAlignment;
-                }
+                IsSelected = align is TextAlignment && ((TextAlignment)align) == TextAlignment;
             }
             else
             {

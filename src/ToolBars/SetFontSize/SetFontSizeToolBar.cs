@@ -98,12 +98,15 @@ namespace Beetle.Sl.EditorControl.ToolBars.SetFontSize
         }
 
         /// <summary>
-        /// Starts at 0, so clicking the button before any size was chosen applies font size 0.
+        /// Starts at 0, meaning no size was chosen yet; the button does nothing until then.
         /// </summary>
         double fontSizeTemp = 0;
         public override void OnCommand(object arg)
         {
-            Editor.ExcuteCommand(COMMANDTEXT, new object[] { Inline.FontSizeProperty, fontSizeTemp });
+            if (fontSizeTemp > 0)
+            {
+                Editor.ExcuteCommand(COMMANDTEXT, new object[] { Inline.FontSizeProperty, fontSizeTemp });
+            }
         }
 
         /// <summary>
