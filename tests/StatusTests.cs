@@ -27,8 +27,9 @@ namespace Beetle.Sl.EditorControl.Tests
             var changes = new List<EditorStatusEnum>();
             editor.EditorStatusChanged += (sender, e) => changes.Add(((Editor)sender).EditorStatus);
             var gates = new List<bool>();
-            bold.Command.CanExecuteChanged += (sender, e) => gates.Add(((ICommand)sender).CanExecute(null));
-            editor.Item("SetFontColor").PopupCommand.CanExecuteChanged += (sender, e) => gates.Add(((ICommand)sender).CanExecute(null));
+            System.EventHandler gate = (sender, e) => gates.Add(((ICommand)sender).CanExecute(null));
+            bold.Command.CanExecuteChanged += gate;
+            editor.Item("SetFontColor").PopupCommand.CanExecuteChanged += gate;
             bold.Command.Execute(null);
             gates.Clear();
 
