@@ -76,9 +76,9 @@ namespace Beetle.Sl.EditorControl.Controls
 
 
         /// <summary>
-        /// Holds the last picked SizeInfo; the name is shared with the colour panel's field.
+        /// Holds the last picked SizeInfo.
         /// </summary>
-        private SizeInfo selectColorTemp = null;
+        private SizeInfo selectFontSizeTemp = null;
 
         /// <summary>
         /// The argument must be a SizeInfo. Picking a different size collapses the previous entry,
@@ -86,23 +86,23 @@ namespace Beetle.Sl.EditorControl.Controls
         /// </summary>
         private void OnSelectFontSizeCommand(object arg)
         {
-            if (selectColorTemp != null)
+            if (selectFontSizeTemp != null)
             {
-                if (selectColorTemp != (SizeInfo)arg)
+                if (selectFontSizeTemp != (SizeInfo)arg)
                 {
-                    selectColorTemp.Visibility = Visibility.Collapsed;
-                    selectColorTemp = (SizeInfo)arg;
-                    selectColorTemp.Visibility = Visibility.Visible;
+                    selectFontSizeTemp.Visibility = Visibility.Collapsed;
+                    selectFontSizeTemp = (SizeInfo)arg;
+                    selectFontSizeTemp.Visibility = Visibility.Visible;
                 }
             }
             else
             {
-                selectColorTemp = (SizeInfo)arg;
-                selectColorTemp.Visibility = Visibility.Visible;
+                selectFontSizeTemp = (SizeInfo)arg;
+                selectFontSizeTemp.Visibility = Visibility.Visible;
             }
             // Set even on a repeat pick, and the event is always raised, so the toolbar reapplies
             // the size every time.
-            this.Value = selectColorTemp.Size;
+            this.Value = selectFontSizeTemp.Size;
             RaiseSelectedValue();
         }
 
