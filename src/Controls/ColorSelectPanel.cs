@@ -99,22 +99,14 @@ namespace Beetle.Sl.EditorControl.Controls
         /// </summary>
         private void InitBasicColorData()
         {
-            ThemeColorInfo tempColorInfo;
             var themeColors = this.ThemeColors;
             {
-                ThemeColorInfo tempColorInfo0;
-                ThemeColorInfo tempColorInfo1;
-                ThemeColorInfo tempColorInfo2;
-                ThemeColorInfo tempColorInfo3;
-                ThemeColorInfo tempColorInfo4;
-                ThemeColorInfo tempColorInfo5;
-                ThemeColorInfo tempColorInfo6;
-                ThemeColorInfo tempColorInfo7;
-                ThemeColorInfo tempColorInfo8;
+                // Insertion order is display order: white, black, then the eight coloured theme
+                // columns.
 
                 // The first theme column is white; its five shades darken from light grey to dark
                 // grey.
-                tempColorInfo = new ThemeColorInfo
+                themeColors.Add(new ThemeColorInfo
                                     {
                                         ColorString = "#FFFFFFFF",
                                         SubColors = new[]
@@ -149,11 +141,11 @@ namespace Beetle.Sl.EditorControl.Controls
                                                                 }
                                                         },
                                         Visibility = Visibility.Collapsed
-                                    };
+                                    });
 
                 // The black column's shades go from mid grey down to near-black, the reverse
                 // direction from the white column.
-                tempColorInfo0 = new ThemeColorInfo
+                themeColors.Add(new ThemeColorInfo
                                      {
                                          ColorString = "#FF000000",
                                          SubColors = new[]
@@ -185,9 +177,9 @@ namespace Beetle.Sl.EditorControl.Controls
                                                                  }
                                                          },
                                          Visibility = Visibility.Collapsed
-                                     };
+                                     });
 
-                tempColorInfo1 = new ThemeColorInfo
+                themeColors.Add(new ThemeColorInfo
                                      {
                                          ColorString = "#FFEEECE1",
                                          SubColors = new[]
@@ -219,9 +211,9 @@ namespace Beetle.Sl.EditorControl.Controls
                                                                  }
                                                          },
                                          Visibility = Visibility.Collapsed
-                                     };
+                                     });
 
-                tempColorInfo2 = new ThemeColorInfo
+                themeColors.Add(new ThemeColorInfo
                                      {
                                          ColorString = "#FF1F497D",
                                          SubColors = new[]
@@ -253,9 +245,9 @@ namespace Beetle.Sl.EditorControl.Controls
                                                                  }
                                                          },
                                          Visibility = Visibility.Collapsed
-                                     };
+                                     });
 
-                tempColorInfo3 = new ThemeColorInfo
+                themeColors.Add(new ThemeColorInfo
                                      {
                                          ColorString = "#FF4F81BD",
                                          SubColors = new[]
@@ -287,9 +279,9 @@ namespace Beetle.Sl.EditorControl.Controls
                                                                  }
                                                          },
                                          Visibility = Visibility.Collapsed
-                                     };
+                                     });
 
-                tempColorInfo4 = new ThemeColorInfo
+                themeColors.Add(new ThemeColorInfo
                                      {
                                          ColorString = "#FFC0504D",
                                          SubColors = new[]
@@ -321,9 +313,9 @@ namespace Beetle.Sl.EditorControl.Controls
                                                                  }
                                                          },
                                          Visibility = Visibility.Collapsed
-                                     };
+                                     });
 
-                tempColorInfo5 = new ThemeColorInfo
+                themeColors.Add(new ThemeColorInfo
                                      {
                                          ColorString = "#FF9BBB59",
                                          SubColors = new[]
@@ -355,9 +347,9 @@ namespace Beetle.Sl.EditorControl.Controls
                                                                  }
                                                          },
                                          Visibility = Visibility.Collapsed
-                                     };
+                                     });
 
-                tempColorInfo6 = new ThemeColorInfo
+                themeColors.Add(new ThemeColorInfo
                                      {
                                          ColorString = "#FF8064A2",
                                          SubColors = new[]
@@ -389,9 +381,9 @@ namespace Beetle.Sl.EditorControl.Controls
                                                                  }
                                                          },
                                          Visibility = Visibility.Collapsed
-                                     };
+                                     });
 
-                tempColorInfo7 = new ThemeColorInfo
+                themeColors.Add(new ThemeColorInfo
                                      {
                                          ColorString = "#FF4BACC6",
                                          SubColors = new[]
@@ -423,9 +415,9 @@ namespace Beetle.Sl.EditorControl.Controls
                                                                  }
                                                          },
                                          Visibility = Visibility.Collapsed
-                                     };
+                                     });
 
-                tempColorInfo8 = new ThemeColorInfo
+                themeColors.Add(new ThemeColorInfo
                                      {
                                          ColorString = "#FFF79646",
                                          SubColors = new[]
@@ -457,20 +449,7 @@ namespace Beetle.Sl.EditorControl.Controls
                                                                  }
                                                          },
                                          Visibility = Visibility.Collapsed
-                                     };
-
-                // Insertion order is display order: white, black, then the eight coloured theme
-                // columns.
-                themeColors.Add(tempColorInfo);
-                themeColors.Add(tempColorInfo0);
-                themeColors.Add(tempColorInfo1);
-                themeColors.Add(tempColorInfo2);
-                themeColors.Add(tempColorInfo3);
-                themeColors.Add(tempColorInfo4);
-                themeColors.Add(tempColorInfo5);
-                themeColors.Add(tempColorInfo6);
-                themeColors.Add(tempColorInfo7);
-                themeColors.Add(tempColorInfo8);
+                                     });
 
                 // One flat row of ten standard colours, separate from the theme columns and their
                 // shades.
