@@ -84,7 +84,7 @@ namespace Beetle.Sl.EditorControl.ToolBars.SetFontFamily
                         }
                         optionsPannel.FontFamilyNames = fontNameInfos;
                     }
-                    optionsPannel.SelectedValue += fontSizeSelectPanel_OnSelectedValue;
+                    optionsPannel.SelectedValue += fontFamilySelectPanel_OnSelectedValue;
 
                     // Wrapped in a border to cap the popup at 200 high and keep it at least 140
                     // wide.
@@ -99,26 +99,26 @@ namespace Beetle.Sl.EditorControl.ToolBars.SetFontFamily
             }
         }
 
-        private void fontSizeSelectPanel_OnSelectedValue(object sender, EventArgs e)
+        private void fontFamilySelectPanel_OnSelectedValue(object sender, EventArgs e)
         {
             //应该关闭弹出菜单
             this.IsOpenPopup = false;
             this.IsSelected = false;
 
-            FontFamilySelectPanel fontSizeSelectPanel = sender as FontFamilySelectPanel;
+            FontFamilySelectPanel fontFamilySelectPanel = sender as FontFamilySelectPanel;
             // A null selection clears both the remembered font and the label, and applies no
             // command.
-            if (fontSizeSelectPanel.Value == null)
+            if (fontFamilySelectPanel.Value == null)
             {
                 this.txtFontFamily.Text = string.Empty;
                 this.fontNameTemp = string.Empty;
                 return;
             }
-            this.fontNameTemp = fontSizeSelectPanel.Value.Name;
-            this.txtFontFamily.Text = fontSizeSelectPanel.Value.Description;
+            this.fontNameTemp = fontFamilySelectPanel.Value.Name;
+            this.txtFontFamily.Text = fontFamilySelectPanel.Value.Description;
             // The label is drawn in the chosen font as a preview.
             this.txtFontFamily.FontFamily = new FontFamily(this.fontNameTemp);
-            this.Editor.ExcuteCommand(COMMANDTEXT, Inline.FontFamilyProperty, new FontFamily(fontSizeSelectPanel.Value.Name));
+            this.Editor.ExcuteCommand(COMMANDTEXT, Inline.FontFamilyProperty, new FontFamily(fontFamilySelectPanel.Value.Name));
 
         }
 
