@@ -32,7 +32,7 @@ namespace Beetle.Sl.EditorControl.Commands
             {
                 FileStream stream = fileDialog.File.OpenRead();
 
-                imagecon.Child = CreateImageFromUri(stream);
+                imagecon.Child = CreateImageFromStream(stream);
 
                 Editor.RichTextBoxInst.Selection.Insert(imagecon);
             }
@@ -42,7 +42,7 @@ namespace Beetle.Sl.EditorControl.Commands
         /// Reads the whole file into memory and closes it. ResourceLoaded comes first so the image
         /// follows editor mode changes. A new GUID becomes its ResId.
         /// </summary>
-        private DocImage CreateImageFromUri(Stream stream)
+        private DocImage CreateImageFromStream(Stream stream)
         {
             byte[] imagebytes = new byte[stream.Length];
             stream.Read(imagebytes, 0, imagebytes.Length);
