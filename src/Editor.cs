@@ -257,9 +257,9 @@ namespace Beetle.Sl.EditorControl
                         
                         foreach (var item in items)
                         {
-                            var ii = this.srcToolBarItems.FirstOrDefault(o => o.Name == item);
-                            if(ii != null){
-                                g.Items.Add(ii);
+                            var toolBarItem = this.srcToolBarItems.FirstOrDefault(o => o.Name == item);
+                            if(toolBarItem != null){
+                                g.Items.Add(toolBarItem);
                             }
                         }
                     }
@@ -282,14 +282,14 @@ namespace Beetle.Sl.EditorControl
         public byte[] GetZipBytes()
         {
             UiXamlSerializer serializer = new UiXamlSerializer(true, false);
-            SLaB.Utilities.Xaml.Collections.ObservableObjectCollection ms_doc =
+            SLaB.Utilities.Xaml.Collections.ObservableObjectCollection docBlocks =
                 new SLaB.Utilities.Xaml.Collections.ObservableObjectCollection();
             foreach (Block block in RichTextBoxInst.Blocks)
             {
-                ms_doc.Add(block);
+                docBlocks.Add(block);
             }
 
-            String blockStr = serializer.Serialize(ms_doc);
+            String blockStr = serializer.Serialize(docBlocks);
 
             MemoryStream zipBaseStream = new MemoryStream();
             ICSharpCode.SharpZipLib.Zip.ZipOutputStream zipOut = new ZipOutputStream(zipBaseStream);
@@ -383,11 +383,11 @@ namespace Beetle.Sl.EditorControl
             if (DocResources.TryGetValue("main.xaml", out docData))
             {
                 String xamlStr = System.Text.Encoding.Unicode.GetString(docData, 0, docData.Length);
-                SLaB.Utilities.Xaml.Collections.ObservableObjectCollection ms_doc =
+                SLaB.Utilities.Xaml.Collections.ObservableObjectCollection docBlocks =
                     (SLaB.Utilities.Xaml.Collections.ObservableObjectCollection)XamlReader.Load(xamlStr);
               
                 RichTextBoxInst.Blocks.Clear();
-                foreach (Block item in ms_doc)
+                foreach (Block item in docBlocks)
                 {
                     Paragraph para = item as Paragraph;
                     if (para != null)
@@ -402,10 +402,10 @@ namespace Beetle.Sl.EditorControl
                                 {
                                     if (con.IsHasResours() && !string.IsNullOrWhiteSpace(con.ResId))
                                     {
-                                        byte[] s = null;
-                                        if (DocResources.TryGetValue(string.Format("Res/{0}.dat", con.ResId), out s))
+                                        byte[] resBytes = null;
+                                        if (DocResources.TryGetValue(string.Format("Res/{0}.dat", con.ResId), out resBytes))
                                         {
-                                            con.SetBytes(con.ResId, s);
+                                            con.SetBytes(con.ResId, resBytes);
                                         }
                                     }
                                     con.ResourceLoaded(this);
