@@ -59,12 +59,12 @@ namespace Beetle.Sl.EditorControl.Controls
             }
             if (String.IsNullOrEmpty(src))
                 return null;
-            string[] vv = ((String)src).Split(
+            string[] fontTexts = ((String)src).Split(
                 new char[] { ',' });
             fonts = new List<FontFamilyInfo>();
-            for (int i = 0; i < vv.Length; i++)
+            for (int i = 0; i < fontTexts.Length; i++)
             {
-                string[] nv = vv[i].Split(
+                string[] nv = fontTexts[i].Split(
                     new char[] { ':' });
                 if (nv.Length == 2)
                     fonts.Add(new FontFamilyInfo() { Name = nv[0], Description = nv[1], Visibility= Visibility.Collapsed });
@@ -87,12 +87,12 @@ namespace Beetle.Sl.EditorControl.Controls
             FontFamilyInfo[] fonts = value as FontFamilyInfo[];
             if (fonts != null)
             {
-                string[] vv = new string[fonts.Length];
+                string[] fontTexts = new string[fonts.Length];
                 for(int i=0;i<fonts.Length;i++ )
                 {
-                    vv[i] = fonts[i].Name+":"+fonts[i].Description;
+                    fontTexts[i] = fonts[i].Name+":"+fonts[i].Description;
                 }
-                return string.Join(",", vv);
+                return string.Join(",", fontTexts);
               
             }
             return string.Empty;
