@@ -17,17 +17,17 @@ namespace Beetle.Sl.EditorControl.Commands
         /// </summary>
         public override void Excute(object parameter)
         {
-            var word = new OpenFileDialog();
+            var fileDialog = new OpenFileDialog();
 
-            word.Filter = @"Rich xaml Files | *.rich";
+            fileDialog.Filter = @"Rich xaml Files | *.rich";
 
-            word.Multiselect = false;
+            fileDialog.Multiselect = false;
 
             //使用ShowDialog显示对话框，同时判定返回值是否为Ture  
-            if (word.ShowDialog() == true && word.File != null)
+            if (fileDialog.ShowDialog() == true && fileDialog.File != null)
             {
                 //建立FileStream对象，FileMode属性值为FileMode.Open  
-                var fileStr = word.File.OpenRead();
+                var fileStr = fileDialog.File.OpenRead();
                 byte[] byteR = new byte[fileStr.Length];
                 // A single Read call may return fewer bytes than requested; the return value is
                 // not checked.
