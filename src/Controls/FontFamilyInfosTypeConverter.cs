@@ -59,7 +59,7 @@ namespace Beetle.Sl.EditorControl.Controls
             }
             if (String.IsNullOrEmpty(src))
                 return null;
-            string[] fontTexts = ((String)src).Split(
+            string[] fontTexts = src.Split(
                 new char[] { ',' });
             fonts = new List<FontFamilyInfo>();
             for (int i = 0; i < fontTexts.Length; i++)
