@@ -86,9 +86,7 @@ namespace Beetle.Sl.EditorControl.Controls
                 selectSizeTemp = (SizeInfo)arg;
                 selectSizeTemp.Visibility = Visibility.Visible;
             }
-            // arg must be a SizeInfo, or the cast throws.
-            SizeInfo size = (SizeInfo)arg;
-            Value = size.Size;
+            Value = selectSizeTemp.Size;
             RaiseSelectedValue();
         }
 
