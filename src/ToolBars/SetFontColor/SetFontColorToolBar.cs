@@ -58,9 +58,9 @@ namespace Beetle.Sl.EditorControl.ToolBars.SetFontColor
         private void colorSelectPanel_OnValueChanged(object sender, EventArgs e)
         {
             ColorSelectPanel colorSelectPanel = sender as ColorSelectPanel;
-            // Assumes Value prints as #AARRGGBB, which needs 8 hex digits. For example #FFFF0000
+            // Assumes Value is #AARRGGBB, which needs 8 hex digits. For example #FFFF0000
             // gives A=255 R=255 G=0 B=0. A shorter string throws here.
-            string colorStr = colorSelectPanel.Value.ToString().TrimStart('#');
+            string colorStr = colorSelectPanel.Value.TrimStart('#');
             SolidColorBrush color = new SolidColorBrush(Color.FromArgb(
                 byte.Parse(colorStr.Substring(0, 2), NumberStyles.HexNumber),
                 byte.Parse(colorStr.Substring(2, 2), NumberStyles.HexNumber),
