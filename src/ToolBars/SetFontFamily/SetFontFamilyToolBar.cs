@@ -76,10 +76,9 @@ namespace Beetle.Sl.EditorControl.ToolBars.SetFontFamily
                         var fontNameInfos = new ObservableCollection<FontFamilyInfo>();
                         foreach (FontFamilyInfo fontNameInfo in this.Editor.FontFamilyNames)
                         {
-                            var item = fontNameInfo;
-                            if (item != null)
+                            if (fontNameInfo != null)
                             {
-                                fontNameInfos.Add(item);
+                                fontNameInfos.Add(fontNameInfo);
                             }
                         }
                         optionsPannel.FontFamilyNames = fontNameInfos;
