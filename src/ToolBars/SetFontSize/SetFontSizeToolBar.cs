@@ -55,7 +55,7 @@ namespace Beetle.Sl.EditorControl.ToolBars.SetFontSize
 
                     border.Child = txtFontSize;
 
-                    _content = border; ;
+                    _content = border;
                 }
                 return _content;
             }
