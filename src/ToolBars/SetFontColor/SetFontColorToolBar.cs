@@ -42,7 +42,7 @@ namespace Beetle.Sl.EditorControl.ToolBars.SetFontColor
                 if (_popupContent == null)
                 {
                     var colorSelectPanel = new ColorSelectPanel();
-                    colorSelectPanel.SelectedValue += colorSelectPanel_OnValueChanged;
+                    colorSelectPanel.SelectedValue += colorSelectPanel_OnSelectedValue;
                     _popupContent = colorSelectPanel;
                 }
                 return this._popupContent;
@@ -55,7 +55,7 @@ namespace Beetle.Sl.EditorControl.ToolBars.SetFontColor
             this.IsOpenPopup = !this.IsOpenPopup;
         }
 
-        private void colorSelectPanel_OnValueChanged(object sender, EventArgs e)
+        private void colorSelectPanel_OnSelectedValue(object sender, EventArgs e)
         {
             ColorSelectPanel colorSelectPanel = sender as ColorSelectPanel;
             // Assumes Value is #AARRGGBB, which needs 8 hex digits. For example #FFFF0000
